@@ -57,7 +57,7 @@ namespace ShortcutMaker
             {
                 Ping p = new Ping();
                 // Waits up to 5000 ms; any status but Success skips the version check.
-                PingReply reply = p.Send("216.34.181.57", 5000);
+                PingReply reply = p.Send(System.Configuration.ConfigurationManager.AppSettings["UpdateHost"], 5000);
                 if (reply.Status == IPStatus.Success)
                 {
                     // バージョンチェック
