@@ -26,10 +26,8 @@ namespace ShortcutMaker.Tests
         [Fact]
         public void CapturedCombinationIsAddedAndSaved()
         {
-            desktop.Find<ListBox>("lbApplications").Invoke((MethodInvoker)delegate
-            {
-                desktop.Find<ListBox>("lbApplications").SelectedItem = "Global";
-            });
+            ListBox lbApplications = desktop.Find<ListBox>("lbApplications");
+            desktop.Ui(() => lbApplications.SelectedItem = "Global");
             Capture("tbInput", "down 162", "down 75", "up 75", "up 162");
             Capture("tbOutput", "down 162", "down 67", "up 67", "up 162");
             Button btnAdd = desktop.Find<Button>("btnAdd");
@@ -47,10 +45,8 @@ namespace ShortcutMaker.Tests
         [Fact]
         public void AddWithAnEmptyBoxAddsNothing()
         {
-            desktop.Find<KeyHookTextbox>("tbInput").Invoke((MethodInvoker)delegate
-            {
-                desktop.Find<KeyHookTextbox>("tbInput").Text = "";
-            });
+            KeyHookTextbox tbInput = desktop.Find<KeyHookTextbox>("tbInput");
+            desktop.Ui(() => tbInput.Text = "");
             int iCount = Program.cfg.shortcuts["Global"].data.Count;
 
             Button btnAdd = desktop.Find<Button>("btnAdd");
