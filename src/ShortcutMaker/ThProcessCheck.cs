@@ -206,9 +206,10 @@ namespace ShortcutMaker
                     }
                 }
 
-                // Falling back to Global does not raise ChangedActiveProcess.
+                // Falling back to Global raises ChangedActiveProcess too.
                 if (!findTargetProcess && curProcessName != "Global")
                 {
+                    OnChangedActiveProcess(null, "Global");
                     curProcessName = "Global";
                     lock (this)
                     {

@@ -232,8 +232,8 @@ namespace ShortcutMaker
                 resultImage = new Bitmap((int)(keyHeight * 1.5), (int)keyHeight);
                 graphics = Graphics.FromImage(resultImage);
                 graphics.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
-                graphics.DrawString("-", smallFont, brush, ptPos);
-                graphics.DrawString("_", smallFont, brush, new PointF(keyHeight * 0.8f, keyHeight * 0.2f));
+                graphics.DrawString("_", smallFont, brush, ptPos);
+                graphics.DrawString("-", smallFont, brush, new PointF(keyHeight * 0.8f, keyHeight * 0.2f));
                 break;
 
             case Keys.OemOpenBrackets:

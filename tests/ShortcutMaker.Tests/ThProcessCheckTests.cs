@@ -56,6 +56,7 @@ namespace ShortcutMaker.Tests
                     desktop.Type("down 162", "down 74", "up 74", "up 162"));
 
                 desktop.Foreground(other);
+                DesktopFixture.WaitFor(() => desktop.Ui(() => lblActive.Text).EndsWith("Global"));
                 Assert.Equal(new[] { "down 162", "down 74", "up 74", "up 162" },
                     desktop.Type("down 162", "down 74", "up 74", "up 162"));
             }
