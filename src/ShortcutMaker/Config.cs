@@ -126,10 +126,9 @@ namespace ShortcutMaker
 
                 for (int j = 0; j < iKeyCount; j++)
                 {
-                    // Each entry is stored as "key=value"; for "a=b=c" only "a" and "b" are
-                    // written and the rest is lost, and an entry without '=' throws
-                    // IndexOutOfRangeException.
-                    string[] keyvalue = shortcuts[secs[i]].data[j].Split('=');
+                    // Each entry is stored as "key=value", split at its first '='; an entry
+                    // without '=' throws IndexOutOfRangeException.
+                    string[] keyvalue = shortcuts[secs[i]].data[j].Split(new char[] { '=' }, 2);
                     ini.WriteValue(secs[i], keyvalue[0], keyvalue[1]);
                 }
             }

@@ -21,6 +21,7 @@ namespace ShortcutMaker
             // The row height is the height of "+" plus 8 pixels, which leaves room for the 2-pixel
             // frame around caps drawn at y = 5.
             ItemHeight = (int)sizeF.Height + 8;
+            grap.Dispose();
         }
 
         protected override void OnDrawItem(DrawItemEventArgs e)
@@ -104,6 +105,11 @@ namespace ShortcutMaker
 
             // draw Image into graphics
             e.Graphics.DrawImage(bufferImage, new System.Drawing.Point(e.Bounds.X, e.Bounds.Y));                                  
+            pen1.Dispose();
+            brush.Dispose();
+            brush2.Dispose();
+            grap.Dispose();
+            bufferImage.Dispose();
         }
         
         protected override void OnSelectedIndexChanged(EventArgs e)
@@ -128,8 +134,12 @@ namespace ShortcutMaker
             gfxPath.AddArc(Bounds.X, Bounds.Y + Bounds.Height - CornerRadius, CornerRadius, CornerRadius, 90, 90);
             gfxPath.CloseAllFigures();
 
-            gfx.FillPath(new SolidBrush(FillColor), gfxPath);
+            using (SolidBrush fillBrush = new SolidBrush(FillColor))
+            {
+                gfx.FillPath(fillBrush, gfxPath);
+            }
             gfx.DrawPath(DrawPen, gfxPath);           
+            gfxPath.Dispose();
         }
     }        
 }

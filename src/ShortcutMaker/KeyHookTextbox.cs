@@ -28,29 +28,33 @@ namespace ShortcutMaker
         }
 
         /// <summary>
-        /// A new hook is created on every focus gain; the hooked keys cover codes 8 to 254, from
-        /// Back upward, leaving out mouse buttons and Cancel.
+        /// The hook is created on the first focus gain and reused after; the hooked keys cover
+        /// codes 8 to 254, from Back upward, leaving out mouse buttons and Cancel.
         /// </summary>
         protected override void OnGotFocus(EventArgs e)
         {
             base.OnGotFocus(e);
-            ghk = new globalKeyboardHook();
-
-            for (int i = 8; i < 255; i++)
+            if (ghk == null)
             {
-                ghk.HookedKeys.Add((Keys)i);
+                ghk = new globalKeyboardHook();
+
+                for (int i = 8; i < 255; i++)
+                {
+                    ghk.HookedKeys.Add((Keys)i);
+                }
             }
             ghk.KeyDown += new KeyEventHandler(ghk_KeyDown);
             ghk.KeyUp += new KeyEventHandler(ghk_KeyUp);
         }
 
         /// <summary>
-        /// Only the handlers are detached here; the hook object is kept and is replaced on the next
-        /// focus gain.
+        /// Only the handlers are detached here; the hook object is kept for the next focus gain.
+        /// Releases are not seen while unfocused, so no modifier counts as held any more.
         /// </summary>
         protected override void OnLostFocus(EventArgs e)
         {
             base.OnLostFocus(e);
+            _Shift = _LShift = _RShift = _Ctrl = _LCtrl = _RCtrl = _Alt = _LAlt = _RAlt = _LWin = _RWin = _Apps = false;
 
             if (ghk != null)
             {

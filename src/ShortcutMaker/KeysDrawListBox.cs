@@ -22,6 +22,7 @@ namespace ShortcutMaker
             // The row height is the height of "+" in the control's font plus 8 pixels. This leaves
             // room for the 2-pixel frame around each key cap drawn at y = 5.
             ItemHeight = (int)sizeF.Height + 8;
+            grap.Dispose();
         }
 
         protected override void OnDrawItem(DrawItemEventArgs e)
@@ -67,7 +68,12 @@ namespace ShortcutMaker
 
             // Rows without exactly one '=' are left with only their background drawn.
             if (strArrY_X.Length <= 1 || strArrY_X.Length > 2)
+            {
+                e.Graphics.DrawImage(bufferImage, new System.Drawing.Point(e.Bounds.X, e.Bounds.Y));
+                grap.Dispose();
+                bufferImage.Dispose();
                 return;
+            }
             PointF drawPoint = new System.Drawing.Point(4, 5);
             Pen pen1 = new Pen(Color.Gray);
             // Key-cap text is white on a selected row and silver otherwise, always on the black
@@ -83,13 +89,12 @@ namespace ShortcutMaker
                 string[] strArrX = strArrY_X[i].ToString().Split('+');
                 for (int j = 0, len = strArrX.Length; j < len; j++)
                 {
-                    // Empty pieces come from a leading, trailing or doubled '+'. They are skipped,
-                    // so Enum.Parse never sees "".
-                    if (strArrX[j] == "")
+                    // Empty pieces come from a leading, trailing or doubled '+', and other pieces
+                    // that are no exact Keys member name such as "ControlKey" are skipped too, so
+                    // Enum.Parse never throws during painting.
+                    if (strArrX[j] == "" || !Enum.IsDefined(typeof(Keys), strArrX[j]))
                         continue;
                     SizeF sizeF = grap.MeasureString(strArrX[j], Font);
-                    // Each piece must be an exact Keys member name such as "ControlKey". Any other
-                    // text makes Enum.Parse throw during painting.
                     Bitmap bitmap = UtilFunc.GetKeysAsBitmap(grap, (Keys)Enum.Parse(typeof(Keys), strArrX[j]), Font, plusSizeF.Height, brush.Color);
                     try
                     {
@@ -124,13 +129,18 @@ namespace ShortcutMaker
                     drawPoint.X += 10;
                     // The "=" sits 10 pixels after the input keys, and the output keys start 10
                     // pixels after the "=".
-                    grap.DrawString("=", Font, new SolidBrush(Color.Red), drawPoint);
+                    grap.DrawString("=", Font, Brushes.Red, drawPoint);
                     drawPoint.X += plusSizeF.Width + 10;
                 }
             }
 
             // draw Image into graphics
             e.Graphics.DrawImage(bufferImage, new System.Drawing.Point(e.Bounds.X, e.Bounds.Y));
+            pen1.Dispose();
+            brush.Dispose();
+            brush2.Dispose();
+            grap.Dispose();
+            bufferImage.Dispose();
         }
 
         protected override void OnSelectedIndexChanged(EventArgs e)
@@ -156,8 +166,12 @@ namespace ShortcutMaker
             gfxPath.AddArc(Bounds.X, Bounds.Y + Bounds.Height - CornerRadius, CornerRadius, CornerRadius, 90, 90);
             gfxPath.CloseAllFigures();
 
-            gfx.FillPath(new SolidBrush(FillColor), gfxPath);
+            using (SolidBrush fillBrush = new SolidBrush(FillColor))
+            {
+                gfx.FillPath(fillBrush, gfxPath);
+            }
             gfx.DrawPath(DrawPen, gfxPath);
+            gfxPath.Dispose();
         }
     }
 }

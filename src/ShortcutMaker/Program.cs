@@ -58,6 +58,7 @@ namespace ShortcutMaker
                 Ping p = new Ping();
                 // Waits up to 5000 ms; any status but Success skips the version check.
                 PingReply reply = p.Send(System.Configuration.ConfigurationManager.AppSettings["UpdateHost"], 5000);
+                p.Dispose();
                 if (reply.Status == IPStatus.Success)
                 {
                     // バージョンチェック

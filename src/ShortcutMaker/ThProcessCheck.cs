@@ -98,8 +98,8 @@ namespace ShortcutMaker
                 Console.WriteLine("[ThProcessCheck]" + ex.Message);
             }
 
-            // Timer callbacks run on pool threads and can overlap. The bRun flag guards against
-            // re-entry, but because it is not atomic two ticks can still both pass the check.
+            // Timer callbacks run on pool threads and can overlap. The bRun flag, tested and set
+            // under the lock, guards against re-entry.
             timer = new System.Threading.Timer(ProcessCheck, null, TimeSpan.FromMilliseconds(100), TimeSpan.FromMilliseconds(100));
 
             // Option Key 설정
@@ -149,10 +149,13 @@ namespace ShortcutMaker
         private void ProcessCheck(object state)
         {
             // bHold lets the UI pause detection, for example while the config is being edited.
-            if (bRun || bHold)
-                return;
-            
-            bRun = true;
+            lock (this)
+            {
+                if (bRun || bHold)
+                    return;
+
+                bRun = true;
+            }
 
             try
             {
@@ -213,7 +216,9 @@ namespace ShortcutMaker
                     curProcessName = "Global";
                     lock (this)
                     {
-                        curShortcut = Program.cfg.shortcuts[curProcessName];
+                        // Without a "Global" entry no shortcut applies.
+                        if (!Program.cfg.shortcuts.TryGetValue(curProcessName, out curShortcut))
+                            curShortcut = new ShortcutData();
                     }
                 }
             }
@@ -231,8 +236,8 @@ namespace ShortcutMaker
         /// <returns></returns>
         private Keys[] GetKeyValues(String str)
         {
-            // Empty pieces are skipped. An unknown key name makes Enum.Parse throw, and the key
-            // hook catches that.
+            // Empty pieces are skipped. An unknown key name makes Enum.Parse throw, and
+            // RunMatchShortcut skips that entry.
             String[] strKeysOrg = str.Split('+');
             int length = strKeysOrg.Length;
             List<Keys> keys = new List<Keys>();
@@ -291,12 +296,22 @@ namespace ShortcutMaker
             {
                 shortcut = curShortcut.Clone();
             }
-            // Each entry has the form "Input=Output", and value[1] must exist when a match fires.
+            // Each entry has the form "Input=Output". An entry that lacks the '=' or names an
+            // unknown key is skipped, so the later entries are still matched.
             for (int i = 0; i < shortcut.data.Count; i++)
             {
                 String[] value = shortcut.data[i].Split('=');
 
-                Keys[] input = GetKeyValues(value[0]);     // Input
+                Keys[] input, output;
+                try
+                {
+                    input = GetKeyValues(value[0]);     // Input
+                    output = GetKeyValues(value[1]);    // Output
+                }
+                catch (Exception)
+                {
+                    continue;
+                }
 
                 int count = input.Length;
 
@@ -350,7 +365,6 @@ namespace ShortcutMaker
                         }
                     }
 
-                    Keys[] output = GetKeyValues(value[1]);     // Output
                     lastShortcutOutput.Clear();
                     lastShortcutOutput.AddRange(output);
 

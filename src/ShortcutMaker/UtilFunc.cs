@@ -36,10 +36,11 @@ namespace ShortcutMaker
             if (result && gui_info.hwndCaret != IntPtr.Zero)
             {
                 PInvoke.RECT rect;
-                // rcCaret is relative to a window, so the focus window's screen rectangle is added
-                // as the origin. Example: window at (100,200) with caret at (15,4) gives a screen
-                // caret at (115,204), and the caret's own width and height are kept.
-                PInvoke.GetWindowRect(gui_info.hwndFocus, out rect);
+                // rcCaret is relative to the caret window's client area, so that area's screen
+                // rectangle is added as the origin. Example: client area at (100,200) with caret
+                // at (15,4) gives a screen caret at (115,204), and the caret's own width and
+                // height are kept.
+                rect = wininfo.rcClient;
                 targetRectangle = new Rectangle(
                     rect.X + gui_info.rcCaret.Location.X,
                     rect.Y + gui_info.rcCaret.Location.Y,
@@ -77,8 +78,7 @@ namespace ShortcutMaker
         }
 
         /// <summary>
-        /// Reports true for any nonzero state, so it also returns true for a key that is only held
-        /// down (-128) without the toggle bit set.
+        /// Reports the low bit of the state, so a key that is only held down (-128) is not toggled.
         /// </summary>
         public static bool IsKeyToggle(Keys testKey)
         {
@@ -87,15 +87,15 @@ namespace ShortcutMaker
             short keyState = PInvoke.GetKeyState((int)testKey);
             switch (keyState)
             {
-                // Only the all-clear state 0 counts as not toggled.
+                // The state 0 and every state without the low bit count as not toggled.
                 case 0: //押されていない
                     isToggle = false;
                     break;
                 case 1: //toggleされている
                     isToggle = true;
                     break;
-                default: //toggleされている
-                    isToggle = true;
+                default: //toggleされているか
+                    isToggle = (keyState & 1) != 0;
                     break;
             }
             return isToggle;
@@ -604,6 +604,10 @@ namespace ShortcutMaker
                 break;
             }
 
+            if (graphics != null)
+                graphics.Dispose();
+            smallFont.Dispose();
+            brush.Dispose();
             return resultImage;
         }
 
@@ -623,13 +627,18 @@ namespace ShortcutMaker
             gpath.CloseFigure();
             // The shape is filled before the lines are drawn, so the lines paint over it in
             // backColor.
-            g.FillPath(new SolidBrush(brushColor), gpath);
+            using (SolidBrush fillBrush = new SolidBrush(brushColor))
+            {
+                g.FillPath(fillBrush, gpath);
+            }
+            gpath.Dispose();
 
             Pen linePen = new Pen(backColor, 2);
             // The horizontal divider runs at half the height, and the vertical divider at half the
             // width. Both are 2 px wide across the full square.
             g.DrawLine(linePen, ptPos.X, ptPos.Y + keyHeight / 2, ptPos.X + keyHeight, ptPos.Y + keyHeight / 2);
             g.DrawLine(linePen, ptPos.X + keyHeight / 2, ptPos.Y, ptPos.X + keyHeight / 2, ptPos.Y + keyHeight);
+            linePen.Dispose();
         }
     }
 }

@@ -7,7 +7,7 @@
  * named by USER32_INPUT (followed as it grows), or passed to StubInput() directly.
  *   down VK | up VK      a key pressed or released (VK in decimal)
  *   fg PID               the window of process PID comes to the front (until then: our own)
- *   caret X Y W H        the foreground window, at the screen's origin, shows its caret there
+ *   caret X Y W H        the foreground window shows its caret there, in its client area
  * Every key event that no hook blocks is delivered to the foreground window: the line
  * "PID down VK" or "PID up VK" is appended to the file named by USER32_OUTPUT.
  */
@@ -69,6 +69,9 @@ static int caretPid, caretX, caretY, caretW, caretH;
 
 #define WINDOW_WIDTH 640
 #define WINDOW_HEIGHT 480
+/* Every window lies at the screen's origin; its client area is inside a frame and title bar. */
+#define FRAME_WIDTH 8
+#define TITLE_HEIGHT 31
 
 /* A window handle is the id of the process that owns it; so is its thread id. */
 static intptr_t foreground(void)
@@ -212,7 +215,7 @@ int GetWindowInfo(intptr_t hwnd, WINDOWINFO *pwi)
 {
     if (hwnd == 0 || !GetWindowRect(hwnd, &pwi->rcWindow))
         return 0;
-    pwi->rcClient = pwi->rcWindow;
+    pwi->rcClient = (RECT){ FRAME_WIDTH, TITLE_HEIGHT, WINDOW_WIDTH - FRAME_WIDTH, WINDOW_HEIGHT - FRAME_WIDTH };
     return 1;
 }
 

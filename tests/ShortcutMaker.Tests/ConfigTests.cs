@@ -44,6 +44,20 @@ namespace ShortcutMaker.Tests
         }
 
         [Fact]
+        public void ValueWithAnEqualsSignIsWrittenWhole()
+        {
+            string sFile = TempIni();
+            File.WriteAllText(sFile, "[Default]\n[Global]\nappPath=Global\nLControlKey+K=LControlKey+C=A\n");
+            Config cfg = new Config(sFile);
+            cfg.Read();
+            cfg.Write();
+
+            Config read = new Config(sFile);
+            read.Read();
+            Assert.Equal(new[] { "LControlKey+K=LControlKey+C=A" }, read.shortcuts["Global"].data);
+        }
+
+        [Fact]
         public void OptionsOnlyFileKeepsGlobal()
         {
             string sFile = TempIni();

@@ -43,6 +43,25 @@ namespace ShortcutMaker.Tests
         }
 
         [Fact]
+        public void ModifierReleasedWhileAnotherBoxHasFocusIsNotHeld()
+        {
+            Capture("tbInput", "down 162");
+            Capture("tbOutput", "up 162");
+            Capture("tbInput", "down 75", "up 75");
+
+            Assert.Equal("K", desktop.Ui(() => desktop.Find<KeyHookTextbox>("tbInput").Text));
+        }
+
+        [Fact]
+        public void EntryWithAnUnknownKeyNameIsPainted()
+        {
+            ListBox lbShortcuts = desktop.Find<ListBox>("lbShortcuts");
+            desktop.Ui(() => lbShortcuts.Items.Add("LControlKey+Qx=LControlKey+C"));
+            desktop.Ui(() => { lbShortcuts.Refresh(); return 0; });
+            desktop.Ui(() => { lbShortcuts.Items.Clear(); return 0; });
+        }
+
+        [Fact]
         public void AddWithAnEmptyBoxAddsNothing()
         {
             KeyHookTextbox tbInput = desktop.Find<KeyHookTextbox>("tbInput");

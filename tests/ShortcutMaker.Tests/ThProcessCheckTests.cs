@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using Xunit;
@@ -38,9 +39,14 @@ namespace ShortcutMaker.Tests
                 desktop.Type("down 162", "down 75", "up 75", "up 162"));
         }
 
-        [Fact]
-        public void ApplicationSetAppliesOnlyWhileItsProcessIsInFront()
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void ApplicationSetAppliesOnlyWhileItsProcessIsInFront(bool bWithGlobal)
         {
+            ShortcutData global = Program.cfg.shortcuts["Global"];
+            if (!bWithGlobal)
+                Program.cfg.shortcuts.Remove("Global");
             // A copy of a small program, named as the set is.
             string sDir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
             Directory.CreateDirectory(sDir);
@@ -62,6 +68,9 @@ namespace ShortcutMaker.Tests
             }
             finally
             {
+                // The Global set is read again once notepad leaves the front.
+                Program.cfg.shortcuts["Global"] = global;
+                desktop.Foreground(notepad);
                 Program.cfg.shortcuts.Remove("notepad");
                 notepad.Kill();
             }
@@ -72,6 +81,14 @@ namespace ShortcutMaker.Tests
         {
             Assert.Equal(new[] { "down 91", "down 68", "up 91", "up 68", "up 91" },
                 desktop.Type("down 91", "down 68", "up 68", "up 91"));
+        }
+
+        [Fact]
+        public void CaretIsPlacedInTheClientArea()
+        {
+            desktop.Type("caret 15 4 2 16");
+
+            Assert.Equal(new Rectangle(23, 35, 2, 16), UtilFunc.GetTargetCaretRect());
         }
 
         [Fact]

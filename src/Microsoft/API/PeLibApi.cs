@@ -86,9 +86,9 @@ namespace Microsoft.API
     {
         public IntPtr hIcon;         //out: icon
         /// <summary>
-        /// The native field is a 32-bit int, so on 64-bit this IntPtr changes the field offsets.
+        /// The native field is a 32-bit int on every platform.
         /// </summary>
-        public IntPtr iIcon;         //out: icon index
+        public int iIcon;         //out: icon index
         public uint dwAttributes;  //out: SFGAO_ flags
         [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 260)]
         public string szDisplayName; //out: display name (or path)
