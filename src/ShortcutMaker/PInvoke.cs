@@ -69,9 +69,6 @@ namespace ShortcutMaker
         public static extern bool GetWindowInfo(IntPtr hwnd, ref WINDOWINFO pwi);
 
         [DllImport("user32")]
-        public static extern bool GetWindowRect(IntPtr hWnd, out RECT lpRect);
-
-        [DllImport("user32")]
         public static extern short GetKeyState(int nVirtKey);
         #endregion
     }

@@ -203,18 +203,11 @@ int GetGUIThreadInfo(uint32_t idThread, GUITHREADINFO *pgui)
     return 1;
 }
 
-int GetWindowRect(intptr_t hWnd, RECT *lpRect)
-{
-    if (hWnd == 0)
-        return 0;
-    *lpRect = (RECT){ 0, 0, WINDOW_WIDTH, WINDOW_HEIGHT };
-    return 1;
-}
-
 int GetWindowInfo(intptr_t hwnd, WINDOWINFO *pwi)
 {
-    if (hwnd == 0 || !GetWindowRect(hwnd, &pwi->rcWindow))
+    if (hwnd == 0)
         return 0;
+    pwi->rcWindow = (RECT){ 0, 0, WINDOW_WIDTH, WINDOW_HEIGHT };
     pwi->rcClient = (RECT){ FRAME_WIDTH, TITLE_HEIGHT, WINDOW_WIDTH - FRAME_WIDTH, WINDOW_HEIGHT - FRAME_WIDTH };
     return 1;
 }
