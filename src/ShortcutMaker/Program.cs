@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using System.Diagnostics;
 using System.Net.NetworkInformation;
 using System.Reflection;
-using System.Net.NetworkInformation;
 
 using FM;
 
