@@ -511,14 +511,14 @@ namespace ShortcutMaker
                 {
                     switch (keyCode)
                     {
-                        case 0x00020000:    // Ctrl
-                            IOHooking.PressKeyDown(162);
+                        case (int)Keys.Control:
+                            IOHooking.PressKeyDown((byte)Keys.LControlKey);
                             break;
-                        case 0x00010000:    // Shift
-                            IOHooking.PressKeyDown(160);
+                        case (int)Keys.Shift:
+                            IOHooking.PressKeyDown((byte)Keys.LShiftKey);
                             break;
-                        case 0x00040000:    // Alt
-                            IOHooking.PressKeyDown(164);
+                        case (int)Keys.Alt:
+                            IOHooking.PressKeyDown((byte)Keys.LMenu);
                             break;
                     }                                        
                 }
@@ -537,14 +537,14 @@ namespace ShortcutMaker
                 {
                     switch (keyCode)
                     {                      
-                        case 0x00020000:    // Ctrl
-                            IOHooking.PressKeyUp(162);
+                        case (int)Keys.Control:
+                            IOHooking.PressKeyUp((byte)Keys.LControlKey);
                             break;
-                        case 0x00010000:    // Shift
-                            IOHooking.PressKeyUp(160);
+                        case (int)Keys.Shift:
+                            IOHooking.PressKeyUp((byte)Keys.LShiftKey);
                             break;
-                        case 0x00040000:    // Alt
-                            IOHooking.PressKeyUp(164);
+                        case (int)Keys.Alt:
+                            IOHooking.PressKeyUp((byte)Keys.LMenu);
                             break;
                     }                    
                 }                
@@ -552,7 +552,7 @@ namespace ShortcutMaker
             AddKeyEvent();
         }
         
-        #region Deletegate KeyEventHandle
+        #region Delegate KeyEventHandle
         public delegate void ShortcutEventHandler(Keys[] shortcutKeys);
         #endregion
         #region KeyEventHandle
