@@ -17,7 +17,6 @@ namespace ShortcutMaker
 
             PInvoke.GUITHREADINFO gui_info = new PInvoke.GUITHREADINFO();
 
-            hForeGroundWindow = PInvoke.GetForegroundWindow();
             // Passing IntPtr.Zero skips the process id; only the thread id is needed to query that
             // thread's GUI state.
             uint targetWindowThread = PInvoke.GetWindowThreadProcessId(hForeGroundWindow, IntPtr.Zero);
