@@ -64,10 +64,10 @@ namespace ShortcutMaker
             string str = Items[e.Index].ToString();
 
             // draw 1 Input & Output
-            string[] strArrY_X = str.Split('=');
+            string[] strArrInOut = str.Split('=');
 
             // Rows without exactly one '=' are left with only their background drawn.
-            if (strArrY_X.Length <= 1 || strArrY_X.Length > 2)
+            if (strArrInOut.Length <= 1 || strArrInOut.Length > 2)
             {
                 e.Graphics.DrawImage(bufferImage, new System.Drawing.Point(e.Bounds.X, e.Bounds.Y));
                 grap.Dispose();
@@ -86,16 +86,16 @@ namespace ShortcutMaker
             // between them.
             for (int i = 0; i < 2; i++)
             {
-                string[] strArrX = strArrY_X[i].ToString().Split('+');
-                for (int j = 0, len = strArrX.Length; j < len; j++)
+                string[] strArrKeys = strArrInOut[i].Split('+');
+                for (int j = 0, len = strArrKeys.Length; j < len; j++)
                 {
                     // Empty pieces come from a leading, trailing or doubled '+', and other pieces
                     // that are no exact Keys member name such as "ControlKey" are skipped too, so
                     // Enum.Parse never throws during painting.
-                    if (strArrX[j] == "" || !Enum.IsDefined(typeof(Keys), strArrX[j]))
+                    if (strArrKeys[j] == "" || !Enum.IsDefined(typeof(Keys), strArrKeys[j]))
                         continue;
-                    SizeF sizeF = grap.MeasureString(strArrX[j], Font);
-                    Bitmap bitmap = UtilFunc.GetKeysAsBitmap(grap, (Keys)Enum.Parse(typeof(Keys), strArrX[j]), Font, plusSizeF.Height, brush.Color);
+                    SizeF sizeF = grap.MeasureString(strArrKeys[j], Font);
+                    Bitmap bitmap = UtilFunc.GetKeysAsBitmap(grap, (Keys)Enum.Parse(typeof(Keys), strArrKeys[j]), Font, plusSizeF.Height, brush.Color);
                     try
                     {
                         if (bitmap != null)
